@@ -25,7 +25,7 @@ public class GamePlayUiController : MonoBehaviour {
 
 		SelecImage = GameObject.Find("MusicObj");
 		
-		if (MainMenu.IsMusic) 
+		if (AppController.isMusic) 
 		{		
 			GameObject.Find("SoundButton").GetComponent<Image>().sprite= PlaySprite;
 			SelecImage.GetComponent<AudioSource>().Play();
@@ -60,16 +60,16 @@ public class GamePlayUiController : MonoBehaviour {
 	public void MusicController()
 	{
 		AudioSource.PlayClipAtPoint(tapBtnSound, transform.position);
-		if (MainMenu.IsMusic) 
+		if (AppController.isMusic) 
 		{
 			SelecImage.GetComponent<AudioSource>().Stop ();
-			MainMenu.IsMusic = false;
+			AppController.isMusic = false;
 			GameObject.Find("SoundButton").GetComponent<Image>().sprite=PauseSprite;
 		} 
 		else 
 		{
 			SelecImage.GetComponent<AudioSource>().Play ();
-			MainMenu.IsMusic = true;
+			AppController.isMusic = true;
 			GameObject.Find("SoundButton").GetComponent<Image>().sprite=PlaySprite;
 		}
 	}

@@ -30,6 +30,13 @@ public class PotraitKroScreneko : MonoBehaviour
             Vector2 v = AspectRatio.GetAspectRatio(Screen.width, Screen.height);
             Camera.main.aspect = v.x / v.y;
         }
+        // The Accept button: stores consent and goes on as an accepted start does.
+        public void Accept()
+        {
+            PlayerPrefs.SetInt("Accepted", 1);
+            PlayerPrefs.Save();
+            OnEnable();
+        }
         void test()
         {
             SceneManager.LoadScene("P-Splash");

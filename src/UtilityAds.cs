@@ -144,8 +144,7 @@ public class UtilityAds : MonoBehaviour
         if (ScreenOrientationType == landscape)
         {
             Screen.orientation = ScreenOrientation.Landscape;
-            // Landscape also sets a 9/16 aspect, the same as portrait.
-            Camera.main.aspect = 9f / 16f;
+            Camera.main.aspect = 16f / 9f;
 
         }
     }

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+// Marks the computer's pens.
+public class AiManager : MonoBehaviour {
+}

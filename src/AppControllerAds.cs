@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class AppControllerAds : MonoBehaviour {
+
+	public static bool PutOffLogs;
+}
