@@ -10,7 +10,7 @@ namespace UnityEngine
     public static class Engine
     {
         public const float FrameTime = 0.02f;
-        public static (string name, Action build)[] Scenes;
+        static (string name, Action build)[] Scenes;
         public static List<GameObject> objects = new();
         public static bool quit;
         internal record Timer(double at, MonoBehaviour owner, string name, Action act);
