@@ -52,7 +52,7 @@ public class DrawLine : MonoBehaviour
                 {
                     GetComponent<AudioSource>().Play();
                 }
-                newStriker = Instantiate(striker, line.GetPosition(0), transform.rotation) as GameObject;
+                newStriker = Instantiate(striker, line.GetPosition(0), transform.rotation);
             }
             else
             {
@@ -61,7 +61,7 @@ public class DrawLine : MonoBehaviour
                     GetComponent<AudioSource>().Play();
                 }
                 // The turn index picks the striker, so it must stay below allStrikers.Length.
-                newStriker = Instantiate(allStrikers[InstantiatePens.turnUpdater], line.GetPosition(0), transform.rotation) as GameObject;
+                newStriker = Instantiate(allStrikers[InstantiatePens.turnUpdater], line.GetPosition(0), transform.rotation);
             }
             // Each striker lives one second.
             Destroy(newStriker, 1.0f);

@@ -13,7 +13,7 @@ public class EscapeScript : MonoBehaviour {
 	void Awake()
 	{
 		Camera.main.aspect = 0.5625f;
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 	}
 	
 	// Use this for initialization

@@ -27,13 +27,13 @@ public class GameOver : MonoBehaviour {
 
 			if(AppController.isMusic)
 			{
-				GameObject audio=Instantiate(dropSound) as GameObject;
+				GameObject audio=Instantiate(dropSound);
 				Destroy(audio,0.7f);
 
 			}
 			if(Application.loadedLevel!=6)
 			{
-				base.Invoke("gameOverPanel",1f);
+				Invoke("gameOverPanel",1f);
 			}
 			
 
@@ -46,7 +46,7 @@ public class GameOver : MonoBehaviour {
 			
 			if(AppController.isMusic)
 			{
-				GameObject audio=Instantiate(dropSound) as GameObject;
+				GameObject audio=Instantiate(dropSound);
 				Destroy(audio,0.7f);
 				
 			}

@@ -16,10 +16,10 @@ public class SparkOnCollide : MonoBehaviour {
 		
 		if(col.gameObject.tag == "Pen" && gameObject.tag == "Pen"){
 			if(AppController.isMusic){
-				GameObject hit = Instantiate(hitPen) as GameObject;
+				GameObject hit = Instantiate(hitPen);
 				Destroy(hit,0.7f);
 			}
-			GameObject sparkObject = Instantiate(spark,transform.position,transform.rotation) as GameObject;
+			GameObject sparkObject = Instantiate(spark,transform.position,transform.rotation);
 			Destroy(sparkObject,1.0f);
 		}
 
