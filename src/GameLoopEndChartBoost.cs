@@ -7,10 +7,10 @@ public class GameLoopEndChartBoost : MonoBehaviour {
 
     void OnEnable()
     {
-        Fun();
+        ShowAdsOnThirdWin();
     }
 
-    void Fun()
+    void ShowAdsOnThirdWin()
     {
         // Runs on every enable, so the check is equality with 3; resetting to 0 below restarts the
         // count.

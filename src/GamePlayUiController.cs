@@ -10,7 +10,7 @@ public class GamePlayUiController : MonoBehaviour {
 	public static float timer;
 	public Sprite PlaySprite;
 	public Sprite PauseSprite;
-	private GameObject SelecImage;
+	private GameObject musicObject;
 
 	public AudioClip tapBtnSound;
 
@@ -23,17 +23,17 @@ public class GamePlayUiController : MonoBehaviour {
 
 		Time.timeScale = 1f;
 
-		SelecImage = GameObject.Find("MusicObj");
+		musicObject = GameObject.Find("MusicObj");
 		
 		if (AppController.isMusic) 
 		{		
 			GameObject.Find("SoundButton").GetComponent<Image>().sprite= PlaySprite;
-			SelecImage.GetComponent<AudioSource>().Play();
+			musicObject.GetComponent<AudioSource>().Play();
 		} 
 		else 
 		{
 			GameObject.Find("SoundButton").GetComponent<Image>().sprite= PauseSprite;
-			SelecImage.GetComponent<AudioSource>().Stop();
+			musicObject.GetComponent<AudioSource>().Stop();
 		}
 	}
 	
@@ -62,13 +62,13 @@ public class GamePlayUiController : MonoBehaviour {
 		AudioSource.PlayClipAtPoint(tapBtnSound, transform.position);
 		if (AppController.isMusic) 
 		{
-			SelecImage.GetComponent<AudioSource>().Stop ();
+			musicObject.GetComponent<AudioSource>().Stop ();
 			AppController.isMusic = false;
 			GameObject.Find("SoundButton").GetComponent<Image>().sprite=PauseSprite;
 		} 
 		else 
 		{
-			SelecImage.GetComponent<AudioSource>().Play ();
+			musicObject.GetComponent<AudioSource>().Play ();
 			AppController.isMusic = true;
 			GameObject.Find("SoundButton").GetComponent<Image>().sprite=PlaySprite;
 		}
