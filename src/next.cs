@@ -32,9 +32,8 @@ public class next : MonoBehaviour
     }
     public static void LoadNextScene(string name)
     {
-        object[] parms = new object[1] { name };
         // Needs a live splashInstance; calling before any Start has run fails on null.
-        splashInstance.StartCoroutine("LoadYourAsyncScene", parms);
+        splashInstance.StartCoroutine("LoadYourAsyncScene", new object[] { name });
     }
     IEnumerator LoadYourAsyncScene(object[] parms)
     {
