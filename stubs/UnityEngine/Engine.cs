@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's objects, lifecycle, frames and scene loading (see ../shared/ENGINE.md).
+// Stand-in for the Unity engine's objects, lifecycle, frames and scene loading.
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UI components and scene manager (see ../shared/ENGINE.md).
+// Stand-in for Unity's UI components and scene manager.
 using System;
 
 namespace UnityEngine.UI

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's plain holders, input, screen, time and storage (see ../shared/ENGINE.md).
+// Stand-in for the Unity engine's plain holders, input, screen, time and storage.
 using System;
 using System.Collections.Generic;
 using System.IO;
